@@ -1,0 +1,20 @@
+/*
+ * What the host calls on a loaded plug-in.
+ */
+using System.Threading.Tasks;
+
+namespace Obsalin
+{
+    public interface IPlugin2
+    {
+        string Name();
+
+        FrmTemplate PluginForm();
+
+        void Stop();
+
+        void ResetCount();
+
+        Task Start();
+    }
+}

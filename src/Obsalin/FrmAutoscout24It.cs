@@ -89,7 +89,6 @@ namespace Obsalin
                 AddLog(e.Message);
             }
             Session.IsProcessing = false;
-            ShowData();
         }
 
         Task<string> Get(WebClient web, string url)

@@ -6,21 +6,21 @@ using System.Text;
 
 internal class Module1
 {
-    public static string SERT(string e, int n)
+    public static string SERT(string text, int key)
     {
         if (System.Reflection.Assembly.GetExecutingAssembly().FullName != System.Reflection.Assembly.GetCallingAssembly().FullName)
         {
             return null;
         }
 
-        StringBuilder x = new StringBuilder();
-        for (int by = 0; by < e.Length; by++)
+        StringBuilder result = new StringBuilder();
+        for (int i = 0; i < text.Length; i++)
         {
             // Only the low 16 bits of the key affect each character, because the result is cast
             // back to char.
-            x.Append((char)(e[by] ^ n));
+            result.Append((char)(text[i] ^ key));
         }
 
-        return x.ToString();
+        return result.ToString();
     }
 }
